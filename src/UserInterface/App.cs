@@ -330,7 +330,7 @@ namespace CatChecker.UserInterface
 					foreach (DictionaryEntry pi in pluginDataTable) {
 						if (pi.Key.ToString() != "Exec") {
 							var pd = (PluginDescriptor)pi.Value;
-							((AbstractPlugin)pd.getPlugin(pi.Key.ToString())).triggerOverallFinishedEvent();
+							if (!useParamState) ((AbstractPlugin)pd.getPlugin(pi.Key.ToString())).triggerOverallFinishedEvent();
 							_mainDialogController.setPluginState(pd.getPlugin(pi.Key.ToString()), useParamState, state);
 						}
 					}

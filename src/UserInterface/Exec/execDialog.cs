@@ -10,7 +10,6 @@ using CatChecker.PluginLibrary;
 using CatChecker.Library.StateViewer;
 using CatChecker.UserInterface.Main;
 
-using CatChecker.UserInterface.Components;
 
 namespace CatChecker.UserInterface.Exec
 {

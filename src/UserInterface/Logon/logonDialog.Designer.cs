@@ -59,7 +59,7 @@ namespace CatChecker.UserInterface.Logon
             // 
             // PictureBox1
             // 
-            this.PictureBox1.Image = global::CatChecker.Properties.Resources.pellabex_Logo;
+            this.PictureBox1.Image = global::CatChecker.Properties.Resources.epos_Logo;
             this.PictureBox1.Location = new System.Drawing.Point(268, 12);
             this.PictureBox1.Name = "PictureBox1";
             this.PictureBox1.Size = new System.Drawing.Size(136, 50);

@@ -7,6 +7,7 @@ using CatChecker.UserInterface.Main;
 using CatChecker.PluginLibrary;
 using System.Collections;
 using CatChecker.ServicesLibrary;
+using StateViewer = CatChecker.Library.StateViewer;
 
 namespace CatChecker.UserInterface.Main
 {
