@@ -146,6 +146,8 @@ namespace CatChecker.UserInterface.Main
 				app.logonDialogController = new logonDialogController(app);
 			}
 			app.logonDialogController.show();
+			// Mono leaves the other windows disabled when a modal dialog ends by Hide().
+			Enabled = true;
 			mainDialogController.setIdentityStatusLabel(app.loginItem.user);
 		}
 

@@ -145,6 +145,8 @@ namespace CatChecker.UserInterface.Main
             dialog.getCboRemoteHost().Items.Clear();
             foreach (object item in this.lastCheckedHosts)
                 dialog.getCboRemoteHost().Items.Add(item);
+            // Stored newest first; in memory the list runs oldest to newest.
+            this.lastCheckedHosts.Reverse();
 
             dialog.Focus();
             dialog.Activate();
@@ -256,6 +258,7 @@ namespace CatChecker.UserInterface.Main
                 else
                 {
                     System.Windows.Forms.MessageBox.Show("Es wurde kein Hostname für eine Remoteüberprüfung angegeben!", "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                    return;
                 }
             }
 
