@@ -315,7 +315,8 @@ namespace CatChecker.UserInterface
 
 		/// <summary>
 		/// With the defaults, every plugin is set to the error state without the parameter.
-		/// setWorkingPluginStates passes working explicitly.
+		/// setWorkingPluginStates passes working explicitly; the plugins' finished event runs only
+		/// without it, once a run is over.
 		/// </summary>
 		private void setPluginStates(Boolean useParamState = false, state state = state.error) {
 
