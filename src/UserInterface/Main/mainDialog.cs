@@ -153,6 +153,8 @@ namespace CatChecker.UserInterface.Main
 
 		private void mainDialog_FormClosed(object sender, FormClosedEventArgs e) {
 			mainDialogController.shutdown();
+			// Under Mono the message loop does not always end with its closed main form.
+			Application.ExitThread();
 		}
 	}
 }
