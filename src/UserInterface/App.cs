@@ -132,6 +132,7 @@ namespace CatChecker.UserInterface
         	}
         	catch (Exception ex)
         	{
+				if (logger == null) logger = LoggerFactory.getInstance(typeof(App));
 				logger.error(ex.ToString());
         	}
 		}
@@ -247,7 +248,7 @@ namespace CatChecker.UserInterface
 
 		private void initUserCredentials() {
             _loginItem = new LoginItem();
-            _loginItem.user = WindowsIdentity.GetCurrent().Name;
+            _loginItem.user = Environment.UserName;
             _loginItem.pass = "";
             _loginItem.domain = Environment.UserDomainName;
 		}
@@ -288,7 +289,7 @@ namespace CatChecker.UserInterface
 					// UNC form of the target host, e.g. "\\HOST". It is kept so the same
 					// connection can be removed later.
 					_actualNetUseAuthStr = "\\\\" + testSetup.hostName;
-					NetUseService.NetUseWithCredentials(_actualNetUseAuthStr, _loginItem.user, _loginItem.domain, "");
+					NetUseService.NetUseWithCredentials(_actualNetUseAuthStr, _loginItem.user, _loginItem.domain, _loginItem.pass);
 					_b_NetUseActive = true;
 				}
 				testSetup.loginItem = loginItem;

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -70,6 +71,23 @@ namespace CatChecker.Tests
 			AppFixture.WaitFor(() => Status(1) == Idle, "Watchdog");
 			Assert.Equal("host15", f.Ui(() => f.dialog.getCboRemoteHost().Items[0]));
 			Assert.True(File.Exists(LogFile));
+		}
+
+		[Fact]
+		public void Job1_StartWhenLogFolderCannotBeMade() {
+			string dir = Path.Combine(Path.GetTempPath(), "catchecker-nolog");
+			if (Directory.Exists(dir)) Directory.Delete(dir, true);
+			Directory.CreateDirectory(dir);
+			foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+				File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+			// A file stands where the log folder goes.
+			File.WriteAllText(Path.Combine(dir, "Log"), "");
+			using (Process p = Process.Start(new ProcessStartInfo("mono", "CatChecker.exe") { WorkingDirectory = dir, UseShellExecute = false })) {
+				bool ended = p.WaitForExit(5000);
+				if (!ended) p.Kill();
+				Assert.False(ended, "Programm beendet mit " + (ended ? p.ExitCode : 0));
+			}
+			Directory.Delete(dir, true);
 		}
 
 		[Fact]
@@ -202,6 +220,11 @@ namespace CatChecker.Tests
 			AppFixture.WaitFor(() => Status(2).EndsWith("Aktuelle Remote-Identität: tester-adm"), "neue Identität");
 			Assert.False(f.Ui(() => logon.Visible));
 			Assert.True(f.Ui(() => f.dialog.Enabled));
+
+			// The remote run connects with the new identity's password.
+			f.Ui(() => { f.dialog.getRdbRemoteHost().Checked = true; f.dialog.getCboRemoteHost().Text = "localhost"; });
+			RunChecks();
+			Assert.Equal("meldet ok|ok|localhost", Row("1"));
 		}
 
 		[Fact]

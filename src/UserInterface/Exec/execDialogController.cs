@@ -159,12 +159,14 @@ namespace CatChecker.UserInterface.Exec {
 						info.WorkingDirectory = "C:\\Temp";
 						info.CreateNoWindow = false;
 
-						p = Process.Start(info); 
+						p.Dispose();
+						p = Process.Start(info);
+						if (p != null) p.Dispose();
                     }
                     else {
                     	// Links, and any other kind, are passed to Process.Start, which opens them
                     	// through the shell's file association.
-                    	Process.Start(tagElements[1]);
+                    	Process.Start(tagElements[1])?.Dispose();
                     }
                 }
                 else
