@@ -193,7 +193,6 @@ namespace CatChecker.UserInterface
 		}
 
 		private void showSplashScreen() {
-            System.Windows.Forms.Timer _frmSplash_worker = new System.Windows.Forms.Timer();
 			CatChecker.UserInterface.Splash.frmSplash frm = new CatChecker.UserInterface.Splash.frmSplash();
 			frm.ShowDialog();
 		}
@@ -222,7 +221,7 @@ namespace CatChecker.UserInterface
                 // Plugin state changes are shown by the main dialog, so each loaded plugin is
                 // wired to it. The Exec tab is built only when the configuration loaded.
                 _pluginLoader.pluginsToLoad = (List<DictionaryEntry>)conf.availablePlugins;
-                _pluginLoader.parentContainer = (Form)_mainDialogController.getDialog();
+                _pluginLoader.parentContainer = _mainDialogController.getDialog();
                 _pluginLoader.loginItem = loginItem;
                 _pluginLoader.loadPlugins();
 
@@ -323,8 +322,7 @@ namespace CatChecker.UserInterface
 
 			try
 			{
-				Hashtable pluginDataTable = null;
-				pluginDataTable = _pluginLoader.pluginInstances;
+				Hashtable pluginDataTable = _pluginLoader.pluginInstances;
 
 				// Nothing is done until the "Basisinfo" plugin is loaded. "Exec" is skipped
 				// because it has no test results.
@@ -345,8 +343,7 @@ namespace CatChecker.UserInterface
 		}
         
         public void resetPluginUIs() {
-			Hashtable pluginDataTable = null;
-			pluginDataTable = _pluginLoader.pluginInstances;
+			Hashtable pluginDataTable = _pluginLoader.pluginInstances;
 
             // Unlike setPluginStates, this also resets the "Exec" plugin.
             if (pluginDataTable["Basisinfo"] != null) {

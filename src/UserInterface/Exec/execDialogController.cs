@@ -53,8 +53,7 @@ namespace CatChecker.UserInterface.Exec {
 		{
 			try
 			{
-				IList<DictionaryEntry> availableExecutes = null;
-				availableExecutes = conf.getAvailableExecutes();
+				IList<DictionaryEntry> availableExecutes = conf.getAvailableExecutes();
 
 				if (availableExecutes.Count > 0)
 				{
@@ -145,7 +144,6 @@ namespace CatChecker.UserInterface.Exec {
 	                        paramString = "";
 	                    }
 
-						Process p = new Process();
 						ProcessStartInfo info = new ProcessStartInfo();
 						info.FileName = execFullPath;
 						if (tagElements.Length > 3) {
@@ -159,8 +157,7 @@ namespace CatChecker.UserInterface.Exec {
 						info.WorkingDirectory = "C:\\Temp";
 						info.CreateNoWindow = false;
 
-						p.Dispose();
-						p = Process.Start(info);
+						Process p = Process.Start(info);
 						if (p != null) p.Dispose();
                     }
                     else {
@@ -186,7 +183,6 @@ namespace CatChecker.UserInterface.Exec {
 		}
 
 		private void handleLinkClicked(object sender, LinkLabelLinkClickedEventArgs e){
-        LinkLabel l = (LinkLabel)sender;
 		Process.Start(e.Link.LinkData.ToString());
 		}
 

@@ -6,8 +6,8 @@ namespace CatChecker.UserInterface.Logon
     public partial class logonDialog
     {
         /// <summary>
-        /// Win32 API calls for the window's system menu; iPOSITION and iFLAGS hold the same values
-        /// that NoFormCloseButton passes as literals.
+        /// Win32 API calls for the window's system menu; iPOSITION and iFLAGS are the values that
+        /// NoFormCloseButton passes to RemoveMenu.
         /// </summary>
         public const string DEFAULT_USER_DOMAIN_VALUE = "CORP00\\";
         public const string DEFAULT_PW_VALUE = "";
@@ -26,10 +26,9 @@ namespace CatChecker.UserInterface.Logon
             // false converts to 0, so the window's current system menu is changed rather than
             // reset to its default.
             int hMenu = GetSystemMenu(iHWND, Convert.ToInt32(false));
-            // 61536 is SC_CLOSE (0xF060). Flag 0 is MF_BYCOMMAND, so the item is found by command
-            // ID, not by position.
-            int result = RemoveMenu(hMenu, 61536, 0);
-            return result;
+            // iPOSITION 61536 is SC_CLOSE (0xF060). Flag 0 is MF_BYCOMMAND, so the item is found by
+            // command ID, not by position.
+            return RemoveMenu(hMenu, (int)iPOSITION, (int)iFLAGS);
         }
 
         private logonDialogController mController = null;

@@ -28,8 +28,6 @@ namespace CatChecker.UserInterface.Logon
 
         public logonDialogController(App app)
         {
-            this.app = null;
-            dialog = null;
             this.app = app;
             // The dialog must exist before the handlers below are attached to its controls.
             setDialog(new logonDialog(this));

@@ -38,8 +38,6 @@ namespace CatChecker.UserInterface.Main
         public mainDialogController(App app)
         {
             logger = LoggerFactory.getInstance(typeof(mainDialogController));
-            this.app = null;
-            dialog = null;
             lastCheckedHosts = null; // remote host items
             // Matches any character other than a letter, digit, dot or hyphen. On a single typed
             // character, ".?" has no effect. So "_" or a space is rejected, while "a" or "-"
@@ -238,10 +236,9 @@ namespace CatChecker.UserInterface.Main
 
                     if (cboValuesUpdated)
                     {
-                        ArrayList cloneList = null;
                         // The clone is reversed so the combo and the registry get newest first,
                         // while lastCheckedHosts itself keeps its order.
-                        cloneList = (ArrayList)lastCheckedHosts.Clone();
+                        ArrayList cloneList = (ArrayList)lastCheckedHosts.Clone();
                         cloneList.Reverse();
                         dialog.getCboRemoteHost().Items.Clear();
 
@@ -262,7 +259,7 @@ namespace CatChecker.UserInterface.Main
                 }
             }
 
-            ((TabControl)dialog.getMainTab()).SelectedIndex = 0;
+            dialog.getMainTab().SelectedIndex = 0;
             // Local checks reach this point directly because connectRemote is false.
             app.triggerTestTier();
         }
