@@ -66,9 +66,9 @@ namespace CatChecker.UserInterface.Main
         private void updateRemoteHost(object sender, System.EventArgs e)
         {
             // Trimmed on leaving the box so the box and app.remoteHost show the same text.
-            string hostName_trunc_left = ((ComboBox)sender).Text.Trim();
-            app.remoteHost = hostName_trunc_left;
-            ((ComboBox)sender).Text = hostName_trunc_left;
+            string trimmedHostName = ((ComboBox)sender).Text.Trim();
+            app.remoteHost = trimmedHostName;
+            ((ComboBox)sender).Text = trimmedHostName;
         }
 
         /// <summary>
